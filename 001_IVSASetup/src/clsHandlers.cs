@@ -56,6 +56,7 @@ namespace IVSASetup
             {
                 string name = Path.GetFileName(file);
                 string dest = Path.Combine(destFolder, name);
+                File.Copy(file, dest);
             }
             string[] folders = Directory.GetDirectories(sourceFolder);
             foreach (string folder in folders)
@@ -81,7 +82,7 @@ namespace IVSASetup
 
                 for (int index = 0; index < oFiles.Length; index++)
                 {
-                    if (allowedExes.Contains(oFiles[index] + "|"))
+                    if (allowedExes.Contains(oFiles[index].Name + "|"))
                     {
                         // The first listed exe in the order GetFiles returns wins when both are
                         // present.

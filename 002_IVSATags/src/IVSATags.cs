@@ -52,6 +52,7 @@ namespace IVSATags
             fs.Close();
 
             Tick += new EventHandler(IVSATags_Tick);
+            PerFrameDrawing += new GraphicsEventHandler(IVSATags_PerFrameDrawing);
         }
 
         void IVSATags_Tick(object sender, EventArgs e)

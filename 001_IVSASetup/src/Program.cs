@@ -1,0 +1,18 @@
+using System;
+using System.Windows.Forms;
+
+
+namespace IVSASetup
+{
+
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new frmMain());
+        }
+    }
+}
