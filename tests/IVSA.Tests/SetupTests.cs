@@ -66,31 +66,26 @@ namespace IVSA.Tests
             return folder;
         }
 
-        static Form Page(string name)
-        {
-            return clsHandlers.GetForm(name);
-        }
-
         [Fact]
         public void Wizard_goes_forward_and_back_through_its_pages()
         {
             frmMain main = new frmMain();
             main.Show();
             Click(main, "buttonNext");
-            Form step1 = Page("frmStep1");
+            Form step1 = clsHandlers.GetForm("frmStep1");
             Assert.True(step1.Visible);
             Assert.False(main.Visible);
             Assert.Equal(FPL.Get("frmStep1"), step1.Text);
             Assert.Equal(FPL.Get("frmStep1label3"), step1.Controls["label3"].Text);
 
             Click(step1, "buttonNext");
-            Assert.True(Page("frmStep2a").Visible);
-            Click(Page("frmStep2a"), "buttonBack");
+            Assert.True(clsHandlers.GetForm("frmStep2a").Visible);
+            Click(clsHandlers.GetForm("frmStep2a"), "buttonBack");
             ((RadioButton)step1.Controls["radioButtonPrepare"]).Checked = true;
             Click(step1, "buttonNext");
-            Assert.True(Page("frmStep2b").Visible);
+            Assert.True(clsHandlers.GetForm("frmStep2b").Visible);
             Assert.False(step1.Visible);
-            Click(Page("frmStep2b"), "buttonBack");
+            Click(clsHandlers.GetForm("frmStep2b"), "buttonBack");
             Click(step1, "buttonBack");
             Assert.True(main.Visible);
             Assert.False(step1.Visible);
@@ -134,7 +129,7 @@ namespace IVSA.Tests
             Assert.Equal("Warning|" + FPL.Get("CancelSetup"), Answer("No", () => main.Close()));
             Assert.True(main.Visible);
 
-            Form step1 = Page("frmStep1");
+            Form step1 = clsHandlers.GetForm("frmStep1");
             step1.Show();
             Answer("Yes", () => step1.Close());
             Assert.True(clsHandlers.closing);
@@ -150,7 +145,7 @@ namespace IVSA.Tests
             File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(game, "pc")).FullName, "data.txt"), "data");
             string copy = Path.Combine(temp, "copy");
             new frmMain().Show();
-            Form step2a = Page("frmStep2a");
+            Form step2a = clsHandlers.GetForm("frmStep2a");
             step2a.Show();
             step2a.Controls["textBoxSource"].Text = game;
             step2a.Controls["textBoxDestination"].Text = copy;
@@ -164,7 +159,7 @@ namespace IVSA.Tests
         public void Step_2a_shows_a_copy_error_in_a_message()
         {
             new frmMain().Show();
-            Form step2a = Page("frmStep2a");
+            Form step2a = clsHandlers.GetForm("frmStep2a");
             step2a.Show();
             step2a.Controls["textBoxSource"].Text = Game("game", "1, 0, 7, 0");
             step2a.Controls["textBoxDestination"].Text = "";
@@ -176,7 +171,7 @@ namespace IVSA.Tests
         public void Step_2b_reports_each_outcome_of_the_check()
         {
             new frmMain().Show();
-            Form step2b = Page("frmStep2b");
+            Form step2b = clsHandlers.GetForm("frmStep2b");
             step2b.Show();
             string[] folders = { Game("ok", "1, 0, 7, 0"), Game("old", "1, 0, 8, 0"), temp };
             string[] expected = {
