@@ -150,7 +150,8 @@ namespace IVSASetup
 
         protected override void OnPaintBackground(PaintEventArgs e)
         {
-            e.Graphics.DrawImage(IVSASetup.Properties.Resources.Background, new Rectangle(Point.Empty, this.ClientSize));
+            using (Bitmap oBackground = IVSASetup.Properties.Resources.Background)
+                e.Graphics.DrawImage(oBackground, new Rectangle(Point.Empty, this.ClientSize));
         }
 
         /// <summary>

@@ -272,7 +272,8 @@ namespace IVSASetup
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             Rectangle oRectangle = new Rectangle(Point.Empty, this.ClientSize);
-            e.Graphics.DrawImage(IVSASetup.Properties.Resources.Background, oRectangle);
+            using (Bitmap oBackground = IVSASetup.Properties.Resources.Background)
+                e.Graphics.DrawImage(oBackground, oRectangle);
         }
 
         /// <summary>
