@@ -1,5 +1,5 @@
 // A plain stand-in of the game's .NET script hook API, written from the calls that the scripts
-// in 002_IVSATags and 003_IVSAVideoEditor make. The game can't be had here: where it would act
+// in IVSATags and IVSAVideoEditor make. The game can't be had here: where it would act
 // (a native call, drawn text), this prints one line naming what was asked and its arguments.
 using System;
 using System.Windows.Forms;
