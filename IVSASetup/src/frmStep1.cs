@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 
 
@@ -27,7 +28,7 @@ namespace IVSASetup
         public frmStep1()
         {
             // Check if current language is RTL
-            global::System.Globalization.CultureInfo oCurrentCulture = new global::System.Globalization.CultureInfo(global::System.Convert.ToInt32(FPL.Language.Substring(2, 4), 16));
+            CultureInfo oCurrentCulture = new CultureInfo(Convert.ToInt32(FPL.Language.Substring(2, 4), 16));
             if (oCurrentCulture.TextInfo.IsRightToLeft)
             {
                 RightToLeft = RightToLeft.Yes;
