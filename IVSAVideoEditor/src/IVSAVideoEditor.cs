@@ -14,10 +14,9 @@ namespace IVSAVideoEditor
         public IVSAVideoEditor()
         {
             string IVSASettings = Game.InstallFolder +  @"\IVSA.set";
-            if (File.Exists(IVSASettings) == true)
+            if (File.Exists(IVSASettings))
             {
-                StreamReader sr = new StreamReader(IVSASettings, Encoding.Default);
-                try
+                using (StreamReader sr = new StreamReader(IVSASettings, Encoding.Default))
                 {
                     while (sr.Peek() >= 0)
                     {
@@ -33,10 +32,6 @@ namespace IVSAVideoEditor
                         }
                     }
                 }
-                finally
-                {
-                    if (sr != null) sr.Dispose();
-                }
             }
             else
             {
@@ -45,10 +40,10 @@ namespace IVSAVideoEditor
 
             // This handler is attached in both branches, so the hotkey works whether or not the
             // settings file exists.
-            KeyDown += new GTA.KeyEventHandler(IVSAVideoEditor_KeyPress);
+            KeyDown += new GTA.KeyEventHandler(IVSAVideoEditor_KeyDown);
         }
 
-        void IVSAVideoEditor_KeyPress(object sender, GTA.KeyEventArgs e)
+        void IVSAVideoEditor_KeyDown(object sender, GTA.KeyEventArgs e)
         {
             if (e.Key == toggleKey)
             {
