@@ -30,15 +30,15 @@ namespace IVSATags
             // being partly read.
             if (fs.Length == 13) //13 bytes is the size of the BitArray once converted into bytes.
             {
-                byte[] temp2 = new byte[13];                    //I need to read from that location to replace the bits that are already in the BitArray
-                fs.Read(temp2, 0, 13);                          //Reads from the start of the file for 13 bytes
+                byte[] savedBytes = new byte[13];               //I need to read from that location to replace the bits that are already in the BitArray
+                fs.Read(savedBytes, 0, 13);                     //Reads from the start of the file for 13 bytes
                 // BitArray(byte[]) reads bits low-order first within each byte, the same order
                 // CopyTo writes them, so bit i comes back at index i. Only the first 100 of the
                 // 104 bits are copied.
-                BitArray temp = new BitArray(temp2);            //Converts that 13 byte array to a BitArray
-                for (int i = 0; i < 100; i++)                   //Using that temp BitArray, we copy the actual bits over the real BitArray
+                BitArray savedBits = new BitArray(savedBytes);  //Converts that 13 byte array to a BitArray
+                for (int i = 0; i < 100; i++)                   //Using savedBits, we copy the actual bits over the real BitArray
                 {
-                    ba.Set(i, temp[i]);
+                    ba.Set(i, savedBits[i]);
                 }
             }
             else
@@ -67,7 +67,7 @@ namespace IVSATags
                 // counts as well.
                 if (distance < 1f)
                 {
-                    if (ba[i] == false)
+                    if (!ba[i])
                     {
                         // The bit is set before the reward, so a player standing on the spot
                         // across many ticks is paid only once per collectible.
@@ -134,7 +134,7 @@ namespace IVSATags
             int ret = 0;
 
             for (int i = 0; i < 100; i++)
-                if (ba[i] == true) ret++;
+                if (ba[i]) ret++;
 
             return ret;
         }
